@@ -90,8 +90,9 @@ namespace CommonVariables
                 iv.province = code.city;
                 frm.ControlsInit(iv);
             }
-            // Modal: blocks the calling thread until the form is closed.
+            // Modal: blocks the calling thread until the form is closed, then releases its window.
             frm.ShowDialog();
+            frm.Dispose();
         }
 
         void frm_FormClosed(object sender, FormClosedEventArgs e)

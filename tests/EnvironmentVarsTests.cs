@@ -127,6 +127,7 @@ namespace CommonVariables.Tests
         private static Dictionary<String, String> ShowAndReadForm()
         {
             Dictionary<String, String> boxes = new Dictionary<String, String>();
+            Form shown = null;
             Timer timer = new Timer();
             timer.Interval = 200;
             timer.Tick += (sender, e) =>
@@ -136,6 +137,7 @@ namespace CommonVariables.Tests
                     if (form is ContactRequestForm)
                     {
                         timer.Stop();
+                        shown = form;
                         foreach (Control control in form.Controls)
                         {
                             if (control is TextBox) boxes[control.Name] = control.Text;
@@ -148,6 +150,7 @@ namespace CommonVariables.Tests
             timer.Start();
             EnvironmentVars.ShowRequestForm();
             timer.Dispose();
+            Assert.True(shown.IsDisposed);
             return boxes;
         }
 
