@@ -7,7 +7,7 @@ namespace CommonVariables.Defines
         /// <summary>
         /// Day-month-year with four-digit year, e.g. 05-03-2024 for 5 March.
         /// </summary>
-        private String dateFomat = "dd-MM-yyyy";
+        private String dateFormat = "dd-MM-yyyy";
         /// <summary>
         /// True uses the machine's user overrides for this culture instead of its defaults.
         /// </summary>
@@ -17,9 +17,9 @@ namespace CommonVariables.Defines
         {
             get
             {
-                return dateFomat;
+                return dateFormat;
             }
-            set { dateFomat = value; }
+            set { dateFormat = value; }
         }
         public System.Globalization.CultureInfo CultureInfo
         {
