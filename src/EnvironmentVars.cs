@@ -15,7 +15,7 @@ namespace CommonVariables
     /// </summary>
     public class EnvironmentVars
     {
-        private static EnvironmentVars handle = null;
+        private static EnvironmentVars instance = null;
 
         private UserEntity _CurrentUser = null;
 
@@ -153,11 +153,11 @@ namespace CommonVariables
         }
         public static ClinicInfoEntity getClinicInfo()
         {
-            if (handle == null)
+            if (instance == null)
             {
-                handle = new EnvironmentVars();
+                instance = new EnvironmentVars();
             }
-            return handle.ClinicInfo;
+            return instance.ClinicInfo;
         }
         public ProductCode LicenseKey
         {
@@ -290,25 +290,25 @@ namespace CommonVariables
         }
         public static EnvironmentVars getEnvironmentVars()
         {
-            if (handle == null)
+            if (instance == null)
             {
-                handle = new EnvironmentVars();
+                instance = new EnvironmentVars();
             }
-            return handle;
+            return instance;
         }
         
         public static UserEntity getCurrentUser()
         {
-            if (handle == null)
+            if (instance == null)
             {
-                handle = new EnvironmentVars();
+                instance = new EnvironmentVars();
             }
-            return handle.CurrentUser;
+            return instance.CurrentUser;
         }
         public static void setCurrentUser(UserEntity user)
         {
-            if (handle == null) handle = new EnvironmentVars();
-            handle.CurrentUser = user;
+            if (instance == null) instance = new EnvironmentVars();
+            instance.CurrentUser = user;
         }
         
         public Image Logo
