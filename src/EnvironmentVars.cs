@@ -44,14 +44,12 @@ namespace CommonVariables
             {
                 try
                 {
-                    string returnValue = "";
                     string keyName = @"HKEY_CURRENT_USER\Software\DaKhoaSo";
-                    string sApplication = "Version";
+                    string valueName = "Version";
                     // Returns the default "" when the value is missing under an existing key; if
                     // the key itself is absent Registry.GetValue returns null, so callers may
                     // receive null rather than "".
-                    returnValue = (string)Microsoft.Win32.Registry.GetValue(keyName, sApplication, "");
-                    return returnValue;
+                    return (string)Microsoft.Win32.Registry.GetValue(keyName, valueName, "");
                 }
                 catch
                 {
